@@ -1,0 +1,9 @@
+/*
+ * How strongly dcUtil.Vibrate shakes the device.
+ */
+public enum VibrateLevel
+{
+	Light,
+	Medium,
+	Heavy
+}
