@@ -291,7 +291,7 @@ public static class Scenes
 
 		var ingame = ui.ingame = Add<UIInGame>("InGame", t);
 		ingame.textScore = Add<Text>("Score", ingame.transform);
-		ingame.miss = Obj("Miss", ingame.transform);
+		ingame.miss = Obj("Miss", ingame.transform, typeof(CanvasRenderer), typeof(FadeOut));
 		ingame.result = Obj("Result", ingame.transform);
 		ingame.textResultScore = Add<Text>("ResultScore", ingame.result.transform);
 		ingame.tutorial = Add<UITutorial>("Tutorial", t);

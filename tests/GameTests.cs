@@ -251,4 +251,174 @@ public class GameTests
 		Assert.That(SkinManager.Instance.skinId, Is.EqualTo(locked.skinId));
 		Assert.That(PlayerPrefs.GetInt("SKINID"), Is.EqualTo(locked.skinId));
 	}
+
+	[Test]
+	public void ANewRoadPickChangesTheMapsRoadMaterialsOnLeaving()
+	{
+		// Road 2 unlocks with one challenge cleared.
+		PlayerPrefs.SetInt("CHALLENGE_1", 1);
+		Screens.road.Show();
+		Engine.Run(0.5f);
+		Engine.FindAll(typeof(UIRoadButton)).Cast<UIRoadButton>().First(b => b.roadId == 2).OnSelect();
+		Screens.road.OnExit();
+		var road = RoadManager.Instance.curRoadInfo;
+		Assert.That(RoadManager.Instance.roadId, Is.EqualTo(2));
+		Assert.That(StageManager.Instance.maps[0].GetComponent<MeshRenderer>().material, Is.SameAs(road.road1));
+		Assert.That(StageManager.Instance.maps[1].GetComponent<MeshRenderer>().material, Is.SameAs(road.road2));
+	}
+
+	[Test]
+	public void TrailsAreBoughtWithStarsPickedAndAppliedOnLeaving()
+	{
+		Screens.tail.Show();
+		Engine.Run(0.5f);
+		var button = Engine.FindAll(typeof(UITailButton)).Cast<UITailButton>().First(b => b.tailId == 2);
+		GameInfo.Instance.Star = 99;
+		button.OnSelect();
+		Screens.buySkinPopup.OnYes();
+		Engine.Run(0.5f);
+		Assert.That(Screens.noticePopup.text.text, Is.EqualTo("Not enough star."));
+		Assert.That(TailManager.Instance.GetTable(2).IsUnlocked(), Is.False);
+		GameInfo.Instance.Star = 150;
+		button.OnSelect();
+		Screens.buySkinPopup.OnYes();
+		Engine.Run(0.5f);
+		Assert.That(GameInfo.Instance.Star, Is.EqualTo(50));
+		button.OnSelect();
+		Screens.tail.OnExit();
+		Assert.That(TailManager.Instance.tailId, Is.EqualTo(2));
+		Assert.That(PlayerPrefs.GetInt("TAILID"), Is.EqualTo(2));
+	}
+
+	[Test]
+	public void ASkinUnlockedByAStatIsAnnouncedAndItsOkPutsItOn()
+	{
+		GameInfo.Instance.IncreaseGameStat("PLAYGAMES", 20);
+		Screens.ready.Show();
+		Assert.That(Screens.skinAlarmPopup.gameObject.activeSelf, Is.True);
+		Screens.skinAlarmPopup.OnYes();
+		Engine.Run(0.5f);
+		Assert.That(SkinManager.Instance.skinId, Is.EqualTo(7));
+		Assert.That(Game.curState, Is.SameAs(Game.gamestateReady));
+	}
+
+	[Test]
+	public void AChallengeStartsFromItsEntryAndIsCountedOnlyWhenItsScoreIsReached()
+	{
+		Screens.ready.OnChallenges();
+		Assert.That(Screens.challenge.textClearCount.text, Is.EqualTo("0/5"));
+		Assert.That(Screens.challenge.entries[1].text, Is.EqualTo("Reach 20 point"));
+		Screens.challenge.OnSelect(5);
+		Assert.That(Screens.challengeReady.textDesc.text, Is.EqualTo("Reach 100 point"));
+		Play();
+		Engine.Run(12);
+		Assert.That(GameLogic.Instance.GetChallengeClearCount(), Is.EqualTo(0));
+		Engine.Tap();
+		Screens.challenge.OnSelect(1);
+		Engine.Tap();
+		Engine.Run(12);
+		Assert.That(GameLogic.Instance.GetChallengeClearCount(), Is.EqualTo(1));
+		Engine.Tap();
+		Assert.That(Screens.challenge.gameObject.activeSelf, Is.True);
+		Assert.That(Screens.challenge.textClearCount.text, Is.EqualTo("1/5"));
+	}
+
+	[Test]
+	public void ARaceRunsAgainstRivalsFollowingTheGuidesAndAClearMovesOnToTheNextTrack()
+	{
+		Screens.ready.OnRace();
+		Engine.Run(0.5f);
+		Assert.That(Screens.challengeReady.textDesc.text, Is.EqualTo("Clear race track 1"));
+		var rival = Game.rivals[0];
+		Assert.That(rival.gameObject.activeSelf, Is.True);
+		Play();
+		Engine.Run(0.5f);
+		Assert.That(rival.transform.position.x, Is.GreaterThan(-GameLogic.Instance.GetRoadWidth()));
+		Engine.Run(12);
+		Assert.That(RaceManager.Instance.curStageId, Is.EqualTo(2));
+		Engine.Tap();
+		Assert.That(Screens.ready.textRaceLevel.text, Is.EqualTo("Track 2"));
+	}
+
+	[Test]
+	public void TheLastRaceTrackClearedShowsMax()
+	{
+		RaceManager.Instance.curStageId = 5;
+		GameInfo.Instance.IncreaseGameStat("RACECLEAR", 4);
+		RaceManager.Instance.StageClear();
+		Assert.That(RaceManager.Instance.curStageId, Is.EqualTo(5));
+		Assert.That(RaceManager.Instance.IsLastStageCleared(), Is.True);
+		Screens.ready.Show();
+		Assert.That(Screens.ready.textRaceLevel.text, Is.EqualTo("Max"));
+	}
+
+	[Test]
+	public void MsgBoxActionsRunOnceAndOpenPopupsAreListed()
+	{
+		int yes = 0, no = 0;
+		Screens.noticePopup.Show("a", () => yes++, () => no++);
+		Assert.That(GameInfo.Instance.popupList, Does.Contain(Screens.noticePopup));
+		Screens.noticePopup.OnYes();
+		Screens.noticePopup.OnYes();
+		Engine.Run(0.5f);
+		Screens.noticePopup.OnNo();
+		Assert.That(yes, Is.EqualTo(1));
+		Assert.That(no, Is.EqualTo(1));
+		Assert.That(GameInfo.Instance.popupList, Is.Empty);
+		Assert.That(Screens.noticePopup.gameObject.activeSelf, Is.False);
+	}
+
+	[Test]
+	public void EffectsChangeAlphaFillAndTheScreenAsFramesRun()
+	{
+		Engine.Reset();
+		Engine.LoadScene("Ready");
+		Engine.Step(0.1f);
+		var fadeIn = Engine.FindAll(typeof(FadeIn)).Single().GetComponent<CanvasRenderer>();
+		Engine.Step(0.1f);
+		Assert.That(fadeIn.GetAlpha(), Is.EqualTo(0.25f).Within(0.01f));
+		SetUp();
+		var hand = Screens.ready.guideHand.GetComponent<CanvasRenderer>();
+		float alpha = hand.GetAlpha();
+		Engine.Run(0.2f);
+		Assert.That(hand.GetAlpha(), Is.Not.EqualTo(alpha));
+		var miss = Screens.ingame.miss.GetComponent<CanvasRenderer>();
+		Screens.ingame.gameObject.SetActive(true);
+		Screens.ingame.ShowMiss();
+		Engine.Run(0.2f);
+		Assert.That(miss.GetAlpha(), Is.LessThan(1));
+		var radial = Engine.FindAll(typeof(ActionRadial)).Cast<ActionRadial>().Single();
+		bool done = false;
+		radial.Begin(() => done = true);
+		Engine.Run(0.5f);
+		Assert.That(radial.image.fillAmount, Is.EqualTo(0.5f).Within(0.05f));
+		Engine.Run(0.6f);
+		Assert.That(done && !radial.gameObject.activeSelf, Is.True);
+		Assert.That(Engine.Screen.drawnWith.GetFloat("_Amount"), Is.EqualTo(1));
+	}
+
+	[Test]
+	public void DemoScriptsStartButtonFadesToItsScene()
+	{
+		var before = Game;
+		Engine.ClickGui("Start");
+		Engine.Run(1);
+		Assert.That(before == null, Is.True);
+		Assert.That(Game.curState, Is.SameAs(Game.gamestateReady));
+	}
+
+	[Test]
+	public void DcUtilDelaysCallbacksAndReadsTheIOSVersion()
+	{
+		bool called = false;
+		dcUtil.Instance.DelayCallback(() => called = true, 0.5f);
+		Engine.Run(0.4f);
+		Assert.That(called, Is.False);
+		Engine.Run(0.2f);
+		Assert.That(called, Is.True);
+		SystemInfo.operatingSystem = "iOS 9.3.5";
+		Assert.That(dcUtil.Instance.iOSVersion, Is.EqualTo(9.3f).Within(0.001f));
+		SystemInfo.operatingSystem = "Android 12";
+		Assert.That(dcUtil.Instance.iOSVersion, Is.EqualTo(-1));
+	}
 }
