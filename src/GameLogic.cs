@@ -95,13 +95,21 @@ public class GameLogic : MonoSingleton<GameLogic>
 			GameController.bShowChallenge = true;
 		}
 
-		// Rebuilding the maps makes their AI guides in a race.
+		ResetStage();
+	}
+
+	/// <summary>
+	/// Rebuilds the maps for gameMode (a race makes their AI guides) and puts the balls back at the
+	/// start; the rivals run only in a race.
+	/// </summary>
+	public void ResetStage()
+	{
 		MonoSingleton<StageManager>.Instance.InitMaps();
 		MonoSingleton<StageManager>.Instance.Init();
 		Player.Instance.Start();
 		foreach (var rival in GameController.Instance.rivals)
 		{
-			rival.gameObject.SetActive(mode == GameMode.RACE);
+			rival.gameObject.SetActive(gameMode == GameMode.RACE);
 			rival.Start();
 		}
 	}

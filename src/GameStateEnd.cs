@@ -61,13 +61,7 @@ public class GameStateEnd : GameState
 		}
 
 		GameLogic.gameMode = GameMode.NORMAL;
-		StageManager.Instance.InitMaps();
-		StageManager.Instance.Init();
-		Player.Instance.Start();
-		foreach (var rival in GameController.Instance.rivals)
-		{
-			rival.gameObject.SetActive(false);
-		}
+		GameLogic.Instance.ResetStage();
 
 		UI.Instance.ready.ShowRatePopup();
 		GameController.Instance.StartShowBannerTimer();
