@@ -306,8 +306,8 @@ public static class Scenes
 
 		ui.challenge = Add<UIChallenge>("Challenge", t);
 		ui.challenge.textClearCount = Add<Text>("ClearCount", ui.challenge.transform);
-		ui.challenge.entries = new Text[5];
-		for (int i = 0; i < 5; i++)
+		ui.challenge.entries = new Text[30];
+		for (int i = 0; i < ui.challenge.entries.Length; i++)
 		{
 			ui.challenge.entries[i] = Add<Text>("Entry" + (i + 1), ui.challenge.transform);
 		}

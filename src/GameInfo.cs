@@ -20,7 +20,7 @@ public class GameInfo : MonoSingleton<GameInfo>
 	/// <summary>
 	/// Stat names by mission type; the types with no name are answered from other records.
 	/// </summary>
-	static string[] statNames = { null, null, "PLAYGAMES", null, "PLAYDAYS", "REVIVE", null, "SPEEDCLEAR", "RACECLEAR" };
+	static string[] statNames = { null, null, "PLAYGAMES", null, "PLAYDAYS", "REVIVE", null, null, "RACECLEAR" };
 
 	void Awake()
 	{
@@ -85,7 +85,9 @@ public class GameInfo : MonoSingleton<GameInfo>
 			case 1:
 				return BestScore;
 			case 3:
-				return MonoSingleton<GameLogic>.Instance.GetChallengeClearCount();
+				return MonoSingleton<GameLogic>.Instance.GetChallengeClearCount(false);
+			case 7:
+				return MonoSingleton<GameLogic>.Instance.GetChallengeClearCount(true);
 			case 6:
 				return MonoSingleton<SkinManager>.Instance.GetUnlockedCount();
 		}

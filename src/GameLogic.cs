@@ -12,15 +12,42 @@ public class GameLogic : MonoSingleton<GameLogic>
 	public static GameMode gameMode = GameMode.NORMAL;
 
 	/// <summary>
-	/// Each challenge is "Reach {value} point" in one run.
+	/// Each challenge is "Reach {value} point" in one run: keys 1-15 are classic challenges, and
+	/// from SPEED_CHALLENGE_KEY on the same goals are speed challenges, played with the ball
+	/// rolling speedChallengeRate times faster.
 	/// </summary>
 	private static Dictionary<int, SkinTable> challengeTable = new Dictionary<int, SkinTable>()
 	{
 		{1, new SkinTable(1, 1, 10)},
 		{2, new SkinTable(2, 1, 20)},
-		{3, new SkinTable(3, 1, 40)},
-		{4, new SkinTable(4, 1, 70)},
-		{5, new SkinTable(5, 1, 100)},
+		{3, new SkinTable(3, 1, 30)},
+		{4, new SkinTable(4, 1, 40)},
+		{5, new SkinTable(5, 1, 50)},
+		{6, new SkinTable(6, 1, 60)},
+		{7, new SkinTable(7, 1, 70)},
+		{8, new SkinTable(8, 1, 80)},
+		{9, new SkinTable(9, 1, 90)},
+		{10, new SkinTable(10, 1, 100)},
+		{11, new SkinTable(11, 1, 120)},
+		{12, new SkinTable(12, 1, 140)},
+		{13, new SkinTable(13, 1, 160)},
+		{14, new SkinTable(14, 1, 180)},
+		{15, new SkinTable(15, 1, 200)},
+		{16, new SkinTable(16, 1, 10)},
+		{17, new SkinTable(17, 1, 20)},
+		{18, new SkinTable(18, 1, 30)},
+		{19, new SkinTable(19, 1, 40)},
+		{20, new SkinTable(20, 1, 50)},
+		{21, new SkinTable(21, 1, 60)},
+		{22, new SkinTable(22, 1, 70)},
+		{23, new SkinTable(23, 1, 80)},
+		{24, new SkinTable(24, 1, 90)},
+		{25, new SkinTable(25, 1, 100)},
+		{26, new SkinTable(26, 1, 120)},
+		{27, new SkinTable(27, 1, 140)},
+		{28, new SkinTable(28, 1, 160)},
+		{29, new SkinTable(29, 1, 180)},
+		{30, new SkinTable(30, 1, 200)},
 	};
 
 	/// <summary>
@@ -33,9 +60,38 @@ public class GameLogic : MonoSingleton<GameLogic>
 		{3, new SkinTable(3, 8, 3)},
 		{4, new SkinTable(4, 8, 4)},
 		{5, new SkinTable(5, 8, 5)},
+		{6, new SkinTable(6, 8, 6)},
+		{7, new SkinTable(7, 8, 7)},
+		{8, new SkinTable(8, 8, 8)},
+		{9, new SkinTable(9, 8, 9)},
+		{10, new SkinTable(10, 8, 10)},
+		{11, new SkinTable(11, 8, 11)},
+		{12, new SkinTable(12, 8, 12)},
+		{13, new SkinTable(13, 8, 13)},
+		{14, new SkinTable(14, 8, 14)},
+		{15, new SkinTable(15, 8, 15)},
+		{16, new SkinTable(16, 8, 16)},
+		{17, new SkinTable(17, 8, 17)},
+		{18, new SkinTable(18, 8, 18)},
+		{19, new SkinTable(19, 8, 19)},
+		{20, new SkinTable(20, 8, 20)},
+		{21, new SkinTable(21, 8, 21)},
+		{22, new SkinTable(22, 8, 22)},
+		{23, new SkinTable(23, 8, 23)},
+		{24, new SkinTable(24, 8, 24)},
+		{25, new SkinTable(25, 8, 25)},
+		{26, new SkinTable(26, 8, 26)},
+		{27, new SkinTable(27, 8, 27)},
+		{28, new SkinTable(28, 8, 28)},
+		{29, new SkinTable(29, 8, 29)},
+		{30, new SkinTable(30, 8, 30)},
 	};
 
 	private const string CHALLENGE_CLEAR = "CHALLENGE_{0}";
+
+	private const int SPEED_CHALLENGE_KEY = 16;
+
+	public float speedChallengeRate = 1.5f;
 
 	public float roadWidth = 1.8f;
 
@@ -58,12 +114,30 @@ public class GameLogic : MonoSingleton<GameLogic>
 		return PlayerPrefs.GetInt(string.Format(CHALLENGE_CLEAR, id), 0) == 1;
 	}
 
+	public bool IsSpeedChallenge(int id)
+	{
+		return id >= SPEED_CHALLENGE_KEY;
+	}
+
+	/// <summary>
+	/// How many times faster the balls roll: speedChallengeRate in a speed challenge, else 1.
+	/// </summary>
+	public float GetSpeedRate()
+	{
+		return (gameMode == GameMode.NORMAL && IsSpeedChallenge(missionId)) ? speedChallengeRate : 1.0f;
+	}
+
 	public int GetChallengeClearCount()
+	{
+		return GetChallengeClearCount(false) + GetChallengeClearCount(true);
+	}
+
+	public int GetChallengeClearCount(bool speed)
 	{
 		int count = 0;
 		foreach (var item in challengeTable)
 		{
-			if (IsChallengeCleared(item.Key))
+			if (IsSpeedChallenge(item.Key) == speed && IsChallengeCleared(item.Key))
 			{
 				count++;
 			}

@@ -95,7 +95,7 @@ public class Player : MonoBehaviour
 		DashCoolTime += dt;
 
 		var pos = transform.position;
-		pos.z += speed * (speedUpTime > 0 ? 1.5f : 1.0f) * dt;
+		pos.z += speed * (speedUpTime > 0 ? 1.5f : 1.0f) * GameLogic.Instance.GetSpeedRate() * dt;
 		pos.x = Mathf.Clamp(pos.x + Steer(pos), -GameLogic.Instance.GetRoadWidth(), GameLogic.Instance.GetRoadWidth());
 		transform.position = pos;
 

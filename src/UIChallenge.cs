@@ -1,5 +1,5 @@
 /*
- * The challenge list: each entry shows a challenge of GameLogic's table with its goal, and the title shows
+ * The challenge list: each entry shows a challenge of GameLogic's table with its kind and goal, and the title shows
  * the clear count; choosing one starts it and shows its info until the tap that starts the run.
  */
 using UnityEngine;
@@ -22,7 +22,7 @@ public class UIChallenge : MonoBehaviour
 			entries[i].gameObject.SetActive(info != null);
 			if (info != null)
 			{
-				entries[i].text = (logic.IsChallengeCleared(i + 1) ? "Clear " : "") + info.GetDesc();
+				entries[i].text = (logic.IsChallengeCleared(i + 1) ? "Clear " : "") + (logic.IsSpeedChallenge(i + 1) ? "Speed: " : "Classic: ") + info.GetDesc();
 			}
 		}
 	}

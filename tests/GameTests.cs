@@ -39,7 +39,7 @@ public class GameTests
 	{
 		Assert.That(Game.curState, Is.SameAs(Game.gamestateReady));
 		Assert.That(Screens.ready.textRaceLevel.text, Is.EqualTo("Track 1"));
-		Assert.That(Screens.ready.textChallengeMaxCount.text, Is.EqualTo("5"));
+		Assert.That(Screens.ready.textChallengeMaxCount.text, Is.EqualTo("30"));
 		Assert.That(Screens.ready.panel.activeSelf, Is.True);
 		Play();
 		Assert.That(Game.IsPlaying(), Is.True);
@@ -250,6 +250,7 @@ public class GameTests
 		Screens.skin.OnExit();
 		Assert.That(SkinManager.Instance.skinId, Is.EqualTo(locked.skinId));
 		Assert.That(PlayerPrefs.GetInt("SKINID"), Is.EqualTo(locked.skinId));
+		Assert.That(Screens.skin.gameObject.activeSelf, Is.False);
 	}
 
 	[Test]
@@ -306,9 +307,9 @@ public class GameTests
 	public void AChallengeStartsFromItsEntryAndIsCountedOnlyWhenItsScoreIsReached()
 	{
 		Screens.ready.OnChallenges();
-		Assert.That(Screens.challenge.textClearCount.text, Is.EqualTo("0/5"));
-		Assert.That(Screens.challenge.entries[1].text, Is.EqualTo("Reach 20 point"));
-		Screens.challenge.OnSelect(5);
+		Assert.That(Screens.challenge.textClearCount.text, Is.EqualTo("0/30"));
+		Assert.That(Screens.challenge.entries[1].text, Is.EqualTo("Classic: Reach 20 point"));
+		Screens.challenge.OnSelect(10);
 		Assert.That(Screens.challengeReady.textDesc.text, Is.EqualTo("Reach 100 point"));
 		Play();
 		Engine.Run(12);
@@ -320,7 +321,20 @@ public class GameTests
 		Assert.That(GameLogic.Instance.GetChallengeClearCount(), Is.EqualTo(1));
 		Engine.Tap();
 		Assert.That(Screens.challenge.gameObject.activeSelf, Is.True);
-		Assert.That(Screens.challenge.textClearCount.text, Is.EqualTo("1/5"));
+		Assert.That(Screens.challenge.textClearCount.text, Is.EqualTo("1/30"));
+
+		// A speed challenge rolls faster and counts under its own type, once road 2's unlock
+		// announced by the first clear is closed.
+		Screens.skinAlarmPopup.OnNo();
+		Screens.challenge.OnSelect(16);
+		Engine.Tap();
+		Engine.Run(1);
+		Assert.That(Player.Instance.transform.position.z, Is.EqualTo(15).Within(1));
+		Engine.Run(11);
+		Assert.That(GameInfo.Instance.GetAchieveGameStat(7), Is.EqualTo(1));
+		Assert.That(GameInfo.Instance.GetAchieveGameStat(3), Is.EqualTo(1));
+		Engine.Tap();
+		Assert.That(Screens.challenge.entries[15].text, Is.EqualTo("Clear Speed: Reach 10 point"));
 	}
 
 	[Test]
@@ -343,10 +357,10 @@ public class GameTests
 	[Test]
 	public void TheLastRaceTrackClearedShowsMax()
 	{
-		RaceManager.Instance.curStageId = 5;
-		GameInfo.Instance.IncreaseGameStat("RACECLEAR", 4);
+		RaceManager.Instance.curStageId = 30;
+		GameInfo.Instance.IncreaseGameStat("RACECLEAR", 29);
 		RaceManager.Instance.StageClear();
-		Assert.That(RaceManager.Instance.curStageId, Is.EqualTo(5));
+		Assert.That(RaceManager.Instance.curStageId, Is.EqualTo(30));
 		Assert.That(RaceManager.Instance.IsLastStageCleared(), Is.True);
 		Screens.ready.Show();
 		Assert.That(Screens.ready.textRaceLevel.text, Is.EqualTo("Max"));
