@@ -4,9 +4,13 @@
  *   wait S                  runs S seconds of frames
  *   tap | drag X            a touch, or a touch moved X pixels sideways
  *   click Type.Method [arg] calls the handler of the scene's object of that type, as its button
- *                           would; a type without that method has its OnGUI button of that text
- *                           clicked (click DemoScript.Start)
- *   print                   the active texts, the open popups and the current state
+ *                           would; for a handler that takes nothing, the number presses the
+ *                           arg-th object of that type, as an entry of a list (click
+ *                           UISkinButton.OnSelect 3); a type without that method has its OnGUI
+ *                           button of that text clicked (click DemoScript.Start)
+ *   print                   the active texts, the open popups, the open screens with their active
+ *                           parts and the current state
+ * The saved settings are kept in PlayerPrefs.txt in the working folder.
  */
 using System;
 using System.Linq;
@@ -18,6 +22,7 @@ public static class Program
 {
 	public static void Main()
 	{
+		PlayerPrefs.KeepIn("PlayerPrefs.txt");
 		Scenes.Register();
 		Engine.LoadScene("Ready");
 		Engine.Run(1);
@@ -58,6 +63,10 @@ public static class Program
 			case "click":
 				Click(words[1].Split('.'), words.Skip(2).ToArray());
 				Engine.Step(1f / 30f);
+				if (Engine.GuiClickMissed)
+				{
+					Console.WriteLine("error: no button " + words[1]);
+				}
 				break;
 			case "print":
 				Print();
@@ -71,12 +80,19 @@ public static class Program
 	static void Click(string[] name, string[] args)
 	{
 		var type = typeof(GameInfo).Assembly.GetType(name[0]);
-		var target = type == null ? null : Engine.FindAll(type).FirstOrDefault();
-		if (target == null)
+		var targets = type == null ? new System.Collections.Generic.List<Component>() : Engine.FindAll(type);
+		if (targets.Count == 0)
 		{
 			throw new Exception("no object of type " + name[0]);
 		}
-		var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(m => m.Name == name[1] && m.GetParameters().Length >= args.Length);
+		var methods = type.GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(m => m.Name == name[1]);
+		var method = methods.FirstOrDefault(m => m.GetParameters().Length >= args.Length);
+		int index = 1;
+		if (method == null && args.Length == 1 && int.TryParse(args[0], out index))
+		{
+			method = methods.FirstOrDefault(m => m.GetParameters().Length == 0);
+			args = new string[0];
+		}
 		if (method == null)
 		{
 			Engine.ClickGui(name[1]);
@@ -84,7 +100,7 @@ public static class Program
 		}
 		var parameters = method.GetParameters();
 		var values = parameters.Select((p, i) => i < args.Length ? Convert.ChangeType(args[i], p.ParameterType) : p.DefaultValue).ToArray();
-		method.Invoke(target, values);
+		method.Invoke(targets[index - 1], values);
 	}
 
 	static void Print()
@@ -97,7 +113,38 @@ public static class Program
 		{
 			Console.WriteLine("popup: " + popup.name);
 		}
+		if (UI.Instance != null)
+		{
+			var screens = Active(UI.Instance.transform).ToList();
+			Console.WriteLine("screens: " + string.Join(" ", screens.Select(screen => screen.name)));
+			screens.ForEach(PrintParts);
+		}
 		var controller = GameController.Instance;
 		Console.WriteLine("state: " + (controller == null || controller.curState == null ? "none" : controller.curState.GetType().Name));
+	}
+
+	// Each active part of an open screen that holds others, with its active parts other than
+	// texts: a toggle shows whether it is on, a button that can't be pressed shows so.
+	static void PrintParts(Transform parent)
+	{
+		var parts = Active(parent).Where(part => part.GetComponent<Text>() == null).ToList();
+		if (parts.Count == 0)
+		{
+			return;
+		}
+		Console.WriteLine("{0}: {1}", parent.name, string.Join(" ", parts.Select(Mark)));
+		parts.ForEach(PrintParts);
+	}
+
+	static string Mark(Transform part)
+	{
+		var toggle = part.GetComponent<Toggle>();
+		var button = part.GetComponent<Button>();
+		return part.name + (toggle != null ? (toggle.isOn ? "[on]" : "[off]") : "") + (button != null && !button.interactable ? "[disabled]" : "");
+	}
+
+	static System.Collections.Generic.IEnumerable<Transform> Active(Transform parent)
+	{
+		return Enumerable.Range(0, parent.childCount).Select(parent.GetChild).Where(child => child.gameObject.activeSelf);
 	}
 }

@@ -1,7 +1,7 @@
 /*
  * Stand-ins for the device's vibrator (VibrationManager) and the scene fade package (Initiate),
- * not the real ones: the vibrator keeps the last length asked for; the fade waits, then loads the
- * named scene through SceneManager.
+ * not the real ones: the vibrator keeps the last length asked for and writes it to the console;
+ * the fade waits, then loads the named scene through SceneManager.
  */
 using System.Collections;
 using UnityEngine;
@@ -11,7 +11,7 @@ public static class VibrationManager
 {
     public static long lastMilliseconds;
 
-    public static void Vibrate(long milliseconds) { lastMilliseconds = milliseconds; }
+    public static void Vibrate(long milliseconds) { lastMilliseconds = milliseconds; System.Console.WriteLine("vibrate {0} ms", milliseconds); }
 }
 
 public class Initiate : MonoBehaviour

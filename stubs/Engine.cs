@@ -22,6 +22,9 @@ namespace UnityEngine
         static readonly RenderTexture screenSource = new RenderTexture(), screen = new RenderTexture();
         internal static string pendingScene;
         static string guiClick;
+
+        /// <summary>True when the last frame's GUI click found no button of its text.</summary>
+        public static bool GuiClickMissed { get; private set; }
         static bool loading;
 
         public static RenderTexture Screen { get { return screen; } }
@@ -60,6 +63,7 @@ namespace UnityEngine
             CheckTriggers();
             foreach (var mb in Live()) Send(mb, "OnGUI");
             foreach (var mb in Live()) Send(mb, "OnRenderImage", screenSource, screen);
+            GuiClickMissed = guiClick != null;
             guiClick = null;
             Input.down = Input.up = false;
         }

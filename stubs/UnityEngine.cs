@@ -229,13 +229,25 @@ namespace UnityEngine
         public static float MoveTowards(float from, float to, float step) { return Math.Abs(to - from) <= step ? to : from + Math.Sign(to - from) * step; }
     }
 
-    /// <summary>The saved settings, kept in memory for the life of the process.</summary>
+    /// <summary>The saved settings, kept in memory, and in the file the host names, as a device keeps them.</summary>
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        static string file;
         public static int GetInt(string key, int defaultValue = 0) { int v; return ints.TryGetValue(key, out v) ? v : defaultValue; }
-        public static void SetInt(string key, int value) { ints[key] = value; }
-        public static void DeleteAll() { ints.Clear(); }
+        public static void SetInt(string key, int value) { ints[key] = value; Save(); }
+        public static void DeleteAll() { ints.Clear(); Save(); }
+
+        /// <summary>Reads the values kept in this file, one "key TAB value" a line, and keeps each change there.</summary>
+        public static void KeepIn(string path)
+        {
+            file = path;
+            ints.Clear();
+            if (!System.IO.File.Exists(path)) return;
+            foreach (var line in System.IO.File.ReadAllLines(path)) { var pair = line.Split('\t'); ints[pair[0]] = int.Parse(pair[1]); }
+        }
+
+        static void Save() { if (file != null) System.IO.File.WriteAllLines(file, ints.Select(pair => pair.Key + "\t" + pair.Value)); }
     }
 
     public static class SystemInfo
