@@ -1,8 +1,8 @@
 /*
  * After a run: Begin keeps the score, best score, best track and stars, counts a cleared
  * challenge, reports the score and shows the result. A bought heart lets the run go on from where
- * it stopped; OnGoMain closes the run's and the list screens, rebuilds the stage and begins the ready
- * state again.
+ * it stopped; OnGoMain closes the run's and the list screens, rebuilds the stage and begins the
+ * ready state again.
  */
 using UnityEngine;
 

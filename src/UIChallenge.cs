@@ -1,6 +1,7 @@
 /*
- * The challenge list: each entry shows a challenge of GameLogic's table with its kind and goal, and the title shows
- * the clear count; choosing one starts it and shows its info until the tap that starts the run.
+ * The challenge list: each entry shows a challenge of GameLogic's table with its kind and goal, and
+ * the title shows the clear count; choosing one starts it and shows its info until the tap that
+ * starts the run.
  */
 using UnityEngine;
 using UnityEngine.UI;
