@@ -1,8 +1,8 @@
 /*
  * The Main scene's start: Start creates the ready, in-game and end states, links them and begins
  * the ready state. A tap on the tap-to-start panel, or on the challenge info, ends the ready
- * state; a tap on the result ends the run's end state. FindPlayer tells which Player, the
- * player's or a rival's, owns a sphere.
+ * state while no popup or list screen is open; a tap on the result ends the run's end state.
+ * FindPlayer tells which Player, the player's or a rival's, owns a sphere.
  */
 using System.Collections;
 using UnityEngine;
@@ -39,7 +39,10 @@ public class GameController : MonoSingleton<GameController>
 		if (!Input.GetMouseButtonDown(0))
 			return;
 
-		if (curState == gamestateReady && (UI.Instance.ready.panel.activeInHierarchy || UI.Instance.challengeReady.gameObject.activeSelf))
+		UI ui = UI.Instance;
+		if (curState == gamestateReady && (ui.ready.panel.activeInHierarchy || ui.challengeReady.gameObject.activeSelf)
+			&& MonoSingleton<GameInfo>.Instance.popupList.Count == 0 && !ui.skin.gameObject.activeSelf
+			&& !ui.road.gameObject.activeSelf && !ui.tail.gameObject.activeSelf && !ui.challenge.gameObject.activeSelf)
 		{
 			UI.Instance.challengeReady.gameObject.SetActive(false);
 			curState.End();

@@ -41,7 +41,12 @@ public class GameTests
 		Assert.That(Screens.ready.textRaceLevel.text, Is.EqualTo("Track 1"));
 		Assert.That(Screens.ready.textChallengeMaxCount.text, Is.EqualTo("30"));
 		Assert.That(Screens.ready.panel.activeSelf, Is.True);
+		Screens.ready.OnBalls();
 		Play();
+		Assert.That(Game.curState, Is.SameAs(Game.gamestateReady));
+		Screens.skin.OnExit();
+		Engine.Run(0.5f);
+		Engine.Tap();
 		Assert.That(Game.IsPlaying(), Is.True);
 		Assert.That(GameInfo.Instance.GetAchieveGameStat("PLAYGAMES"), Is.EqualTo(1));
 	}
