@@ -44,10 +44,10 @@ public class GameController : MonoSingleton<GameController>
 			&& MonoSingleton<GameInfo>.Instance.popupList.Count == 0 && !ui.skin.gameObject.activeSelf
 			&& !ui.road.gameObject.activeSelf && !ui.tail.gameObject.activeSelf && !ui.challenge.gameObject.activeSelf)
 		{
-			UI.Instance.challengeReady.gameObject.SetActive(false);
+			ui.challengeReady.gameObject.SetActive(false);
 			curState.End();
 		}
-		else if (curState == gamestateEnd && UI.Instance.ingame.result.activeSelf && MonoSingleton<GameInfo>.Instance.popupList.Count == 0)
+		else if (curState == gamestateEnd && ui.ingame.result.activeSelf && MonoSingleton<GameInfo>.Instance.popupList.Count == 0)
 		{
 			gamestateEnd.OnGoMain();
 		}
