@@ -39,8 +39,6 @@ public class UIRoad : MonoBehaviour
 
 		MonoSingleton<RoadManager>.Instance.ConfirmNewUnlockSkin();
 
-        MonoSingleton<UI>.Instance.ready.Show();
-
 		UpdateList();
 		
 		RectTransform rect = GetComponent<RectTransform>();
