@@ -41,13 +41,13 @@ public class GameController : MonoSingleton<GameController>
 
 		UI ui = UI.Instance;
 		if (curState == gamestateReady && (ui.ready.panel.activeInHierarchy || ui.challengeReady.gameObject.activeSelf)
-			&& MonoSingleton<GameInfo>.Instance.popupList.Count == 0 && !ui.skin.gameObject.activeSelf
+			&& GameInfo.Instance.popupList.Count == 0 && !ui.skin.gameObject.activeSelf
 			&& !ui.road.gameObject.activeSelf && !ui.tail.gameObject.activeSelf && !ui.challenge.gameObject.activeSelf)
 		{
 			ui.challengeReady.gameObject.SetActive(false);
 			curState.End();
 		}
-		else if (curState == gamestateEnd && ui.ingame.result.activeSelf && MonoSingleton<GameInfo>.Instance.popupList.Count == 0)
+		else if (curState == gamestateEnd && ui.ingame.result.activeSelf && GameInfo.Instance.popupList.Count == 0)
 		{
 			gamestateEnd.OnGoMain();
 		}

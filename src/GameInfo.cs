@@ -85,11 +85,11 @@ public class GameInfo : MonoSingleton<GameInfo>
 			case 1:
 				return BestScore;
 			case 3:
-				return MonoSingleton<GameLogic>.Instance.GetChallengeClearCount(false);
+				return GameLogic.Instance.GetChallengeClearCount(false);
 			case 7:
-				return MonoSingleton<GameLogic>.Instance.GetChallengeClearCount(true);
+				return GameLogic.Instance.GetChallengeClearCount(true);
 			case 6:
-				return MonoSingleton<SkinManager>.Instance.GetUnlockedCount();
+				return SkinManager.Instance.GetUnlockedCount();
 		}
 
 		if (type <= 0 || type >= statNames.Length)

@@ -162,7 +162,7 @@ public class GameLogic : MonoSingleton<GameLogic>
 
 		if (mode == GameMode.RACE)
 		{
-			MonoSingleton<GameInfo>.Instance.RacePlayCount++;
+			GameInfo.Instance.RacePlayCount++;
 		}
 		else
 		{
@@ -178,8 +178,8 @@ public class GameLogic : MonoSingleton<GameLogic>
 	/// </summary>
 	public void ResetStage()
 	{
-		MonoSingleton<StageManager>.Instance.InitMaps();
-		MonoSingleton<StageManager>.Instance.Init();
+		StageManager.Instance.InitMaps();
+		StageManager.Instance.Init();
 		Player.Instance.Start();
 		foreach (var rival in GameController.Instance.rivals)
 		{
@@ -217,14 +217,14 @@ public class GameLogic : MonoSingleton<GameLogic>
 		bool first = true;
 		foreach (var rival in GameController.Instance.rivals)
 		{
-			if (rival.gameObject.activeInHierarchy && rival.transform.position.z >= MonoSingleton<StageManager>.Instance.trackLength)
+			if (rival.gameObject.activeInHierarchy && rival.transform.position.z >= StageManager.Instance.trackLength)
 			{
 				first = false;
 			}
 		}
 		if (first)
 		{
-			MonoSingleton<RaceManager>.Instance.StageClear();
+			RaceManager.Instance.StageClear();
 		}
 
 		GameController.Instance.gamestateInGame.End();

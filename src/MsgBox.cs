@@ -26,7 +26,7 @@ public class MsgBox : MonoBehaviour
     public void Show()
     {
         gameObject.SetActive(true);
-        MonoSingleton<GameInfo>.Instance.AddPopup(this);
+        GameInfo.Instance.AddPopup(this);
 
         ShowAnimation();
     }
@@ -161,7 +161,7 @@ public class MsgBox : MonoBehaviour
 
     public void OnClose(System.Action callback)
     {
-        MonoSingleton<GameInfo>.Instance.popupList.Remove(this);
+        GameInfo.Instance.popupList.Remove(this);
 
         CloseAnimation(callback);
 

@@ -46,17 +46,17 @@ public class ObjectManager : MonoSingleton<ObjectManager>
 	/// </summary>
 	void InitPrefabs()
 	{
-		prefabDict["RedSphere"] = MonoSingleton<SkinManager>.Instance.curSkinInfo.ball1;
-		prefabDict["GreenSphere"] = MonoSingleton<SkinManager>.Instance.curSkinInfo.ball2;
-		prefabDict["YellowSphere"] = MonoSingleton<SkinManager>.Instance.curSkinInfo.ball3;
-		prefabDict["Jump_Box_Red"] = MonoSingleton<SkinManager>.Instance.curSkinInfo.jumpbox1;
-		prefabDict["Jump_Box_Green"] = MonoSingleton<SkinManager>.Instance.curSkinInfo.jumpbox2;
-		prefabDict["Jump_Box_Yellow"] = MonoSingleton<SkinManager>.Instance.curSkinInfo.jumpbox3;
-		prefabDict["RedCombo"] = MonoSingleton<SkinManager>.Instance.curSkinInfo.combo1;
-		prefabDict["GreenCombo"] = MonoSingleton<SkinManager>.Instance.curSkinInfo.combo2;
-		prefabDict["YellowCombo"] = MonoSingleton<SkinManager>.Instance.curSkinInfo.combo3;
-		prefabDict["ComboLR"] = MonoSingleton<SkinManager>.Instance.curSkinInfo.comboLR;
-		prefabDict["BallLR"] = MonoSingleton<SkinManager>.Instance.curSkinInfo.ballLR;
+		prefabDict["RedSphere"] = SkinManager.Instance.curSkinInfo.ball1;
+		prefabDict["GreenSphere"] = SkinManager.Instance.curSkinInfo.ball2;
+		prefabDict["YellowSphere"] = SkinManager.Instance.curSkinInfo.ball3;
+		prefabDict["Jump_Box_Red"] = SkinManager.Instance.curSkinInfo.jumpbox1;
+		prefabDict["Jump_Box_Green"] = SkinManager.Instance.curSkinInfo.jumpbox2;
+		prefabDict["Jump_Box_Yellow"] = SkinManager.Instance.curSkinInfo.jumpbox3;
+		prefabDict["RedCombo"] = SkinManager.Instance.curSkinInfo.combo1;
+		prefabDict["GreenCombo"] = SkinManager.Instance.curSkinInfo.combo2;
+		prefabDict["YellowCombo"] = SkinManager.Instance.curSkinInfo.combo3;
+		prefabDict["ComboLR"] = SkinManager.Instance.curSkinInfo.comboLR;
+		prefabDict["BallLR"] = SkinManager.Instance.curSkinInfo.ballLR;
 		prefabDict["Dash"] = dash;
 		prefabDict["FxSplash"] = fxSplash;
 		prefabDict["FxBallGlow"] = fxBallGlow;

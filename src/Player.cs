@@ -67,7 +67,7 @@ public class Player : MonoBehaviour
 		combo = 0;
 
 		// A rival wears one of the skins that SkinManager pairs with the player's.
-		var skins = MonoSingleton<SkinManager>.Instance;
+		var skins = SkinManager.Instance;
 		skin = isAI ? skins.GetSkinInfo(SkinManager.aiSkinList[skins.skinId][aiIndex]) : skins.curSkinInfo;
 		ChangeColor("Red");
 
@@ -75,7 +75,7 @@ public class Player : MonoBehaviour
 		{
 			Destroy(trail);
 		}
-		var tail = MonoSingleton<TailManager>.Instance.GetInfo(MonoSingleton<TailManager>.Instance.tailId);
+		var tail = TailManager.Instance.GetInfo(TailManager.Instance.tailId);
 		if (tail != null)
 		{
 			trail = Instantiate(tail.gameObject, sphere.transform);

@@ -14,7 +14,7 @@ public class RaceManager : MonoSingleton<RaceManager>
 
 	public bool IsLastStageCleared()
 	{
-		return MonoSingleton<GameInfo>.Instance.GetAchieveGameStat("RACECLEAR") >= curStageId;
+		return GameInfo.Instance.GetAchieveGameStat("RACECLEAR") >= curStageId;
 	}
 
 	public void StageClear()
@@ -24,8 +24,8 @@ public class RaceManager : MonoSingleton<RaceManager>
 			return;
 		}
 
-		MonoSingleton<GameInfo>.Instance.IncreaseGameStat("RACECLEAR", 1);
-		if (MonoSingleton<GameLogic>.Instance.GetInfo(GameMode.RACE, curStageId + 1) != null)
+		GameInfo.Instance.IncreaseGameStat("RACECLEAR", 1);
+		if (GameLogic.Instance.GetInfo(GameMode.RACE, curStageId + 1) != null)
 		{
 			curStageId++;
 		}

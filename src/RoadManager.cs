@@ -73,7 +73,7 @@ public class RoadManager : MonoSingleton<RoadManager> {
 		roadId = id;
 		Init();
 
-		MonoSingleton<StageManager>.Instance.ApplyRoadMaterial();
+		StageManager.Instance.ApplyRoadMaterial();
 
 		PlayerPrefs.SetInt("ROADID", roadId);
 	}

@@ -91,7 +91,7 @@ public class SkinManager : MonoSingleton<SkinManager> {
 		// Init runs before ObjectManager.Init, so curSkinInfo already holds the restored skin when
 		// ObjectManager initializes.
 		Init();
-		MonoSingleton<ObjectManager>.Instance.Init();
+		ObjectManager.Instance.Init();
 
 		foreach (var item in table)
 		{
@@ -122,14 +122,14 @@ public class SkinManager : MonoSingleton<SkinManager> {
 
 		// After Init has replaced curSkinInfo, the maps are rebuilt and usePreShow is set before
 		// ObjectManager.Init; StageManager.Init and Player.Start follow.
-		MonoSingleton<StageManager>.Instance.InitMaps();
+		StageManager.Instance.InitMaps();
 		ObjectManager.usePreShow = true;
-		MonoSingleton<ObjectManager>.Instance.Init();
-		MonoSingleton<StageManager>.Instance.Init();
+		ObjectManager.Instance.Init();
+		StageManager.Instance.Init();
 		Player.Instance.Start();
 
 		// Marks the UI skin view as changed; the choice is saved only after everything is rebuilt.
-		MonoSingleton<UI>.Instance.skin.hasChanged = true;
+		UI.Instance.skin.hasChanged = true;
 
 		PlayerPrefs.SetInt("SKINID", skinId);
 	}

@@ -47,18 +47,18 @@ public class SkinTable
 
 	public int GetAchieveCount()
 	{
-		return MonoSingleton<GameInfo>.Instance.GetAchieveGameStat(type);
+		return GameInfo.Instance.GetAchieveGameStat(type);
 	}
 
 	public string GetAchieveString()
 	{
-		int achieveCount = MonoSingleton<GameInfo>.Instance.GetAchieveGameStat(type);
+		int achieveCount = GameInfo.Instance.GetAchieveGameStat(type);
 		return string.Format("{0}/{1}", achieveCount, value);
 	}
 
 	public float GetAchieveRate()
 	{
-		int achieveCount = MonoSingleton<GameInfo>.Instance.GetAchieveGameStat(type);
+		int achieveCount = GameInfo.Instance.GetAchieveGameStat(type);
 		float rate = achieveCount / (float)value;
 		// The rate is capped at 1. For example, 150 of 100 points gives 1.0, while 50 of 100 gives
 		// 0.5.
@@ -79,7 +79,7 @@ public class SkinTable
 			}
 		}
 
-		int achieveCount = MonoSingleton<GameInfo>.Instance.GetAchieveGameStat(type);
+		int achieveCount = GameInfo.Instance.GetAchieveGameStat(type);
 		if (achieveCount >= value)
 		{
 			return true;

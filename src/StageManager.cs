@@ -41,7 +41,7 @@ public class StageManager : MonoSingleton<StageManager>
 		var last = maps[maps.Length - 1];
 		last.goalLine = Instantiate(goalLinePrefab);
 		last.goalLine.transform.position = new Vector3(0.0f, 0.0f, trackLength);
-		last.goalLine.GetComponent<GoalLine>().SetMaterial(MonoSingleton<RoadManager>.Instance.curRoadInfo.road1);
+		last.goalLine.GetComponent<GoalLine>().SetMaterial(RoadManager.Instance.curRoadInfo.road1);
 	}
 
 	public void ApplyRoadMaterial()

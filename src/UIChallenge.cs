@@ -15,7 +15,7 @@ public class UIChallenge : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 
-		var logic = MonoSingleton<GameLogic>.Instance;
+		var logic = GameLogic.Instance;
 		textClearCount.text = string.Format("{0}/{1}", logic.GetChallengeClearCount(), logic.GetChallengeTableCount());
 		for (int i = 0; i < entries.Length; i++)
 		{
@@ -30,17 +30,17 @@ public class UIChallenge : MonoBehaviour
 
 	public void OnSelect(int id)
 	{
-		var info = MonoSingleton<GameLogic>.Instance.GetInfo(GameMode.NORMAL, id);
+		var info = GameLogic.Instance.GetInfo(GameMode.NORMAL, id);
 		if (info == null)
 		{
 			return;
 		}
 
 		gameObject.SetActive(false);
-		MonoSingleton<GameLogic>.Instance.StartMission(GameMode.NORMAL, id);
+		GameLogic.Instance.StartMission(GameMode.NORMAL, id);
 
-		MonoSingleton<UI>.Instance.ready.gameObject.SetActive(false);
-		MonoSingleton<UI>.Instance.challengeReady.ShowRaceInfo(id, info.GetDesc());
+		UI.Instance.ready.gameObject.SetActive(false);
+		UI.Instance.challengeReady.ShowRaceInfo(id, info.GetDesc());
 	}
 
 	public void OnExit()

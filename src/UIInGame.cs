@@ -19,12 +19,12 @@ public class UIInGame : MonoBehaviour
 		gameObject.SetActive(true);
 		miss.SetActive(false);
 		result.SetActive(false);
-		textScore.text = string.Format("{0}", MonoSingleton<GameInfo>.Instance.Score);
+		textScore.text = string.Format("{0}", GameInfo.Instance.Score);
 	}
 
 	public void ShowPointAnimation()
 	{
-		textScore.text = string.Format("{0}", MonoSingleton<GameInfo>.Instance.Score);
+		textScore.text = string.Format("{0}", GameInfo.Instance.Score);
 
 		DOTween.Sequence()
 			.Append(textScore.transform.DOScale(1.2f, 0.1f))
@@ -42,6 +42,6 @@ public class UIInGame : MonoBehaviour
 	public void ShowResult()
 	{
 		result.SetActive(true);
-		textResultScore.text = string.Format("{0}", MonoSingleton<GameInfo>.Instance.Score);
+		textResultScore.text = string.Format("{0}", GameInfo.Instance.Score);
 	}
 }

@@ -50,25 +50,25 @@ public class UIReady : MonoBehaviour
 		
 		InitSetting();
 		
-		textScore.text = string.Format("{0}", MonoSingleton<GameInfo>.Instance.BestScore);
-		textTrack.text = string.Format("{0}", MonoSingleton<GameInfo>.Instance.BestTrack);
-		vibrate.isOn = !MonoSingleton<GameInfo>.Instance.UseVibrate;
-		textStar.text = string.Format("{0}", MonoSingleton<GameInfo>.Instance.Star);
+		textScore.text = string.Format("{0}", GameInfo.Instance.BestScore);
+		textTrack.text = string.Format("{0}", GameInfo.Instance.BestTrack);
+		vibrate.isOn = !GameInfo.Instance.UseVibrate;
+		textStar.text = string.Format("{0}", GameInfo.Instance.Star);
 
 
 		
-		textChallengeClearCount.text = string.Format("{0}", MonoSingleton<GameLogic>.Instance.GetChallengeClearCount());
-		textChallengeMaxCount.text = string.Format("{0}", MonoSingleton<GameLogic>.Instance.GetChallengeTableCount());
+		textChallengeClearCount.text = string.Format("{0}", GameLogic.Instance.GetChallengeClearCount());
+		textChallengeMaxCount.text = string.Format("{0}", GameLogic.Instance.GetChallengeTableCount());
 		
-		if(MonoSingleton<GameLogic>.Instance.GetChallengeClearCount() < MonoSingleton<GameLogic>.Instance.GetChallengeTableCount())
+		if(GameLogic.Instance.GetChallengeClearCount() < GameLogic.Instance.GetChallengeTableCount())
 			challengeNotice.gameObject.SetActive(true);
 		else
 			challengeNotice.gameObject.SetActive(false);
 		
 
-		if(MonoSingleton<SkinManager>.Instance.HasNewUnlockSkin()
-         + MonoSingleton<RoadManager>.Instance.HasNewUnlockSkin()
-			+ MonoSingleton<TailManager>.Instance.HasNewUnlockSkin() > 0)
+		if(SkinManager.Instance.HasNewUnlockSkin()
+         + RoadManager.Instance.HasNewUnlockSkin()
+			+ TailManager.Instance.HasNewUnlockSkin() > 0)
 		{
 			PlayerPrefs.SetInt("SKIN_NOTICE", 1);
 		}
@@ -78,22 +78,22 @@ public class UIReady : MonoBehaviour
 		else
 			skinNotice.gameObject.SetActive(false);
 		
-		int unlockCount = MonoSingleton<SkinManager>.Instance.GetUnlockedCount() + MonoSingleton<RoadManager>.Instance.GetUnlockedCount() + MonoSingleton<TailManager>.Instance.GetUnlockedCount();
-		int maxCount = MonoSingleton<SkinManager>.Instance.GetMaxCount() + MonoSingleton<RoadManager>.Instance.GetMaxCount() + MonoSingleton<TailManager>.Instance.GetMaxCount();
+		int unlockCount = SkinManager.Instance.GetUnlockedCount() + RoadManager.Instance.GetUnlockedCount() + TailManager.Instance.GetUnlockedCount();
+		int maxCount = SkinManager.Instance.GetMaxCount() + RoadManager.Instance.GetMaxCount() + TailManager.Instance.GetMaxCount();
 		textSkinUnlockCount.text = string.Format("{0}", unlockCount);
 		textSkinMaxCount.text = string.Format("{0}", maxCount);
 
-		if(MonoSingleton<RaceManager>.Instance.IsLastStageCleared() == true)
+		if(RaceManager.Instance.IsLastStageCleared() == true)
 		{
 			textRaceLevel.text = "Max";
 			
 		}
 		else
 		{
-			textRaceLevel.text = string.Format("Track {0}", MonoSingleton<RaceManager>.Instance.curStageId);
+			textRaceLevel.text = string.Format("Track {0}", RaceManager.Instance.curStageId);
 		}
 
-		if(MonoSingleton<GameInfo>.Instance.RacePlayCount > 0 == true)
+		if(GameInfo.Instance.RacePlayCount > 0 == true)
 		{
 			raceNotice.SetActive(false);
 		}
@@ -123,7 +123,7 @@ public class UIReady : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.5f);
 
-		MonoSingleton<UI>.Instance.ready.ShowTapToStart();
+		UI.Instance.ready.ShowTapToStart();
 	}
 
 	public void ShowTapToStart()
@@ -157,7 +157,7 @@ public class UIReady : MonoBehaviour
 	
 	public void OnVibrate(bool isOn)
 	{
-		MonoSingleton<GameInfo>.Instance.UseVibrate = !isOn;
+		GameInfo.Instance.UseVibrate = !isOn;
 	}
     
     public void OnRestore()
@@ -177,12 +177,12 @@ public class UIReady : MonoBehaviour
 
 	public void OnBalls()
 	{
-		MonoSingleton<UI>.Instance.skin.Show();
+		UI.Instance.skin.Show();
 	}
 	
 	public void OnChallenges()
 	{
-		MonoSingleton<UI>.Instance.challenge.Show();
+		UI.Instance.challenge.Show();
 	}
 
 	void InitSetting()
@@ -235,7 +235,7 @@ public class UIReady : MonoBehaviour
 	public void OnBuyHeart()
 	{
 
-		MonoSingleton<UI>.Instance.buyHeartPopup.Show(delegate(){
+		UI.Instance.buyHeartPopup.Show(delegate(){
 			VoodooSauce.Purchase("com.evtator.colorroad.buy_revive_life");
 		});
 	}
@@ -243,7 +243,7 @@ public class UIReady : MonoBehaviour
 	public void OnRace(bool useFadeOut=true)
 	{
 		if(useFadeOut == true)
-			MonoSingleton<UI>.Instance.fade.OutIn(0.1f, 0.1f, PerformOnRace);
+			UI.Instance.fade.OutIn(0.1f, 0.1f, PerformOnRace);
 		else
 			PerformOnRace();
 	}
@@ -251,24 +251,24 @@ public class UIReady : MonoBehaviour
 	void PerformOnRace()
 	{
 		var mode = GameMode.RACE;
-		var id = MonoSingleton<RaceManager>.Instance.curStageId;
-		var info = MonoSingleton<GameLogic>.Instance.GetInfo(mode, id);
+		var id = RaceManager.Instance.curStageId;
+		var info = GameLogic.Instance.GetInfo(mode, id);
 
-		MonoSingleton<GameLogic>.Instance.StartMission(mode, id);
+		GameLogic.Instance.StartMission(mode, id);
 		
-		MonoSingleton<UI>.Instance.ready.gameObject.SetActive(false);
-		MonoSingleton<UI>.Instance.challengeReady.ShowRaceInfo(id, info.GetDesc());
+		UI.Instance.ready.gameObject.SetActive(false);
+		UI.Instance.challengeReady.ShowRaceInfo(id, info.GetDesc());
 	}
 
 	public void ShowRatePopup()
 	{
 		if(GameInfo.PlayCount == 0) return;
-		if(MonoSingleton<GameInfo>.Instance.GetAchieveGameStat("PLAYGAMES") <= 15) return;
+		if(GameInfo.Instance.GetAchieveGameStat("PLAYGAMES") <= 15) return;
 
 		if(PlayerPrefs.GetInt("Rate", 0) == 1) return;
 		PlayerPrefs.SetInt("Rate", 1);
 		
-		MonoSingleton<UI>.Instance.ratePopup.Show("Enjoying Color Road?", delegate()
+		UI.Instance.ratePopup.Show("Enjoying Color Road?", delegate()
 		                                          {
 #if UNITY_IPHONE
 			Application.OpenURL("https://itunes.apple.com/in/app/colorroad/idYOUR_APP_ID?mt=8");
@@ -286,30 +286,30 @@ public class UIReady : MonoBehaviour
 	{
 		int newSkinId = 0;
 		
-		newSkinId = MonoSingleton<SkinManager>.Instance.GetNewUnlockSkinId();
+		newSkinId = SkinManager.Instance.GetNewUnlockSkinId();
 		if(newSkinId > 0)
 		{
-			MonoSingleton<SkinManager>.Instance.ConfirmNewUnlockSkin();
-			MonoSingleton<RoadManager>.Instance.ConfirmNewUnlockSkin();
+			SkinManager.Instance.ConfirmNewUnlockSkin();
+			RoadManager.Instance.ConfirmNewUnlockSkin();
 			
-			SkinInfo newSkinInfo = MonoSingleton<SkinManager>.Instance.GetSkinInfo(newSkinId);
-			MonoSingleton<UI>.Instance.skinAlarmPopup.ShowNewSkin(newSkinInfo.icon, delegate(){
-				MonoSingleton<GameInfo>.Instance.ForceNoAds = true;
-				MonoSingleton<GameController>.Instance.gamestateEnd.OnGoMain();
-				MonoSingleton<SkinManager>.Instance.SetSkin(newSkinId);
+			SkinInfo newSkinInfo = SkinManager.Instance.GetSkinInfo(newSkinId);
+			UI.Instance.skinAlarmPopup.ShowNewSkin(newSkinInfo.icon, delegate(){
+				GameInfo.Instance.ForceNoAds = true;
+				GameController.Instance.gamestateEnd.OnGoMain();
+				SkinManager.Instance.SetSkin(newSkinId);
 			});  
 			return;
 		}
 		
-		newSkinId = MonoSingleton<RoadManager>.Instance.GetNewUnlockSkinId();
+		newSkinId = RoadManager.Instance.GetNewUnlockSkinId();
 		if(newSkinId > 0)
 		{
-			MonoSingleton<SkinManager>.Instance.ConfirmNewUnlockSkin();
-			MonoSingleton<RoadManager>.Instance.ConfirmNewUnlockSkin();
+			SkinManager.Instance.ConfirmNewUnlockSkin();
+			RoadManager.Instance.ConfirmNewUnlockSkin();
 			
-			var info = MonoSingleton<RoadManager>.Instance.GetInfo(newSkinId);
-			MonoSingleton<UI>.Instance.skinAlarmPopup.ShowNewSkin(info.icon, delegate(){
-				MonoSingleton<RoadManager>.Instance.SetSkin(newSkinId);
+			var info = RoadManager.Instance.GetInfo(newSkinId);
+			UI.Instance.skinAlarmPopup.ShowNewSkin(info.icon, delegate(){
+				RoadManager.Instance.SetSkin(newSkinId);
 			});
 			return;
 		}

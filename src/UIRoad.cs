@@ -32,12 +32,12 @@ public class UIRoad : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 		scrollRect.enabled = false;
-		prevId = roadId = MonoSingleton<RoadManager>.Instance.roadId;
-		curCount.text = string.Format("{0}", MonoSingleton<RoadManager>.Instance.GetUnlockedCount());
-		maxCount.text = string.Format("{0}", MonoSingleton<RoadManager>.Instance.GetMaxCount());
-		starCount.text = string.Format("{0}", MonoSingleton<GameInfo>.Instance.Star);
+		prevId = roadId = RoadManager.Instance.roadId;
+		curCount.text = string.Format("{0}", RoadManager.Instance.GetUnlockedCount());
+		maxCount.text = string.Format("{0}", RoadManager.Instance.GetMaxCount());
+		starCount.text = string.Format("{0}", GameInfo.Instance.Star);
 
-		MonoSingleton<RoadManager>.Instance.ConfirmNewUnlockSkin();
+		RoadManager.Instance.ConfirmNewUnlockSkin();
 
 		UpdateList();
 		
@@ -86,7 +86,7 @@ public class UIRoad : MonoBehaviour
 		ApplyChanged();
 		
 		// from sub page
-		if(MonoSingleton<UI>.Instance.skin.ApplyChanged())
+		if(UI.Instance.skin.ApplyChanged())
 		{
 			return;
 		}
@@ -112,22 +112,22 @@ public class UIRoad : MonoBehaviour
 	public void OnSkin()
 	{
 		ApplyChanged();
-		MonoSingleton<UI>.Instance.skin.gameObject.SetActive(true);
-		MonoSingleton<UI>.Instance.road.gameObject.SetActive(false);
+		UI.Instance.skin.gameObject.SetActive(true);
+		UI.Instance.road.gameObject.SetActive(false);
 	}
 	
 	public void OnTail()
 	{
 		ApplyChanged();
-		MonoSingleton<UI>.Instance.road.gameObject.SetActive(false);
-		MonoSingleton<UI>.Instance.tail.Show();
+		UI.Instance.road.gameObject.SetActive(false);
+		UI.Instance.tail.Show();
 	}
 	
 	public void ApplyChanged()
 	{
 		if(prevId != roadId)
 		{
-			MonoSingleton<RoadManager>.Instance.SetSkin(roadId);
+			RoadManager.Instance.SetSkin(roadId);
 		}
 	}
 

@@ -27,17 +27,17 @@ public class UIRoadButton : MonoBehaviour
 		// false at first, which shows the entry as locked.
 		if(roadId > 0)
 		{
-			info = MonoSingleton<RoadManager>.Instance.GetInfo(roadId);
+			info = RoadManager.Instance.GetInfo(roadId);
 			skin.sprite = info.icon;
 			
-			SkinTable table = MonoSingleton<RoadManager>.Instance.GetTable(roadId);
+			SkinTable table = RoadManager.Instance.GetTable(roadId);
 			if(table != null)
 			{
 				gauge.fillAmount = table.GetAchieveRate();
 				isUnlocked = table.IsUnlocked();
 			}
 			
-			if(MonoSingleton<UI>.Instance.road.roadId == roadId)
+			if(UI.Instance.road.roadId == roadId)
 			{
 				isSelected = true;
 			}
@@ -65,18 +65,18 @@ public class UIRoadButton : MonoBehaviour
 	{
 		if(!isUnlocked)
 		{
-			SkinTable table = MonoSingleton<RoadManager>.Instance.GetTable(roadId);
+			SkinTable table = RoadManager.Instance.GetTable(roadId);
 			if(table != null)
 			{
-				MonoSingleton<UI>.Instance.skinPopup.Show(info.icon, table);
+				UI.Instance.skinPopup.Show(info.icon, table);
 			}
 		}
 		else if(!isSelected)
 		{
 			// Only the pending choice changes here; RoadManager gets it when UIRoad.ApplyChanged
 			// runs.
-			MonoSingleton<UI>.Instance.road.roadId = roadId;
-			MonoSingleton<UI>.Instance.road.UpdateList();
+			UI.Instance.road.roadId = roadId;
+			UI.Instance.road.UpdateList();
 		}
 		else
 		{
@@ -91,7 +91,7 @@ public class UIRoadButton : MonoBehaviour
 		gaugeBg.gameObject.SetActive(false);
 		
 		// Lets UIRoad scroll this entry into view after Show.
-		MonoSingleton<UI>.Instance.road.curBtn = gameObject;
+		UI.Instance.road.curBtn = gameObject;
 	}
 	
 	void AsLocked()

@@ -29,16 +29,16 @@ public class UISkin : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 		scrollRect.enabled = false;
-		prevSkinId = skinId = MonoSingleton<SkinManager>.Instance.skinId;
-		curCount.text = string.Format("{0}", MonoSingleton<SkinManager>.Instance.GetUnlockedCount());
-		maxCount.text = string.Format("{0}", MonoSingleton<SkinManager>.Instance.GetMaxCount());
-		starCount.text = string.Format("{0}", MonoSingleton<GameInfo>.Instance.Star);
+		prevSkinId = skinId = SkinManager.Instance.skinId;
+		curCount.text = string.Format("{0}", SkinManager.Instance.GetUnlockedCount());
+		maxCount.text = string.Format("{0}", SkinManager.Instance.GetMaxCount());
+		starCount.text = string.Format("{0}", GameInfo.Instance.Star);
 
 		// Clearing the flag before ready.Show lets the main menu hide its skin notice unless a
 		// skin, road or tail manager still reports a new unlock.
 		PlayerPrefs.SetInt("SKIN_NOTICE", 0);
-        MonoSingleton<SkinManager>.Instance.ConfirmNewUnlockSkin();
-		MonoSingleton<UI>.Instance.ready.Show();
+        SkinManager.Instance.ConfirmNewUnlockSkin();
+		UI.Instance.ready.Show();
 		for(int i=0; i<content.transform.childCount; i++)
 		{
 			Transform child = content.transform.GetChild(i);
@@ -107,14 +107,14 @@ public class UISkin : MonoBehaviour
 
 	public void OnTail()
 	{
-		MonoSingleton<UI>.Instance.skin.gameObject.SetActive(false);
-		MonoSingleton<UI>.Instance.tail.Show();
+		UI.Instance.skin.gameObject.SetActive(false);
+		UI.Instance.tail.Show();
 	}
 
 	public void OnRoad()
 	{
-		MonoSingleton<UI>.Instance.skin.gameObject.SetActive(false);
-		MonoSingleton<UI>.Instance.road.Show();
+		UI.Instance.skin.gameObject.SetActive(false);
+		UI.Instance.road.Show();
 	}
 	
 	public bool ApplyChanged()
@@ -123,9 +123,9 @@ public class UISkin : MonoBehaviour
 		{
             // A changed skin sets ForceNoAds and returns to the main state before SetSkin;
             // returning true tells OnExit and UIRoad.OnExit to skip their own slide-out.
-            MonoSingleton<GameInfo>.Instance.ForceNoAds = true;  
-            MonoSingleton<GameController>.Instance.gamestateEnd.OnGoMain();
-			MonoSingleton<SkinManager>.Instance.SetSkin(skinId);
+            GameInfo.Instance.ForceNoAds = true;  
+            GameController.Instance.gamestateEnd.OnGoMain();
+			SkinManager.Instance.SetSkin(skinId);
             return true;
 		}
 

@@ -28,17 +28,17 @@ public class UISkinButton : MonoBehaviour
 		if(skinId > 0)
 		{
             dcUtil.Log("SkinButton::Init" + skinId);
-			info = MonoSingleton<SkinManager>.Instance.GetSkinInfo(skinId);
+			info = SkinManager.Instance.GetSkinInfo(skinId);
 			skin.sprite = info.icon;
 			
-			SkinTable table = MonoSingleton<SkinManager>.Instance.GetTable(skinId);
+			SkinTable table = SkinManager.Instance.GetTable(skinId);
 			if(table != null)
 			{
 				gauge.fillAmount = table.GetAchieveRate();
 				isUnlocked = table.IsUnlocked();
 			}
 			
-			if(MonoSingleton<UI>.Instance.skin.skinId == skinId)
+			if(UI.Instance.skin.skinId == skinId)
 			{
 				isSelected = true;
 			}
@@ -66,18 +66,18 @@ public class UISkinButton : MonoBehaviour
 	{
 		if(!isUnlocked)
 		{
-			SkinTable table = MonoSingleton<SkinManager>.Instance.GetTable(skinId);
+			SkinTable table = SkinManager.Instance.GetTable(skinId);
 			if(table != null)
 			{
-				MonoSingleton<UI>.Instance.skinPopup.Show(info.icon, table);
+				UI.Instance.skinPopup.Show(info.icon, table);
 			}
 		}
 		else if(!isSelected)
 		{
 			// UpdateList re-runs Init on every entry, so the old selection switches back to
 			// unlocked and this one becomes selected, setting curBtn.
-			MonoSingleton<UI>.Instance.skin.skinId = skinId;
-			MonoSingleton<UI>.Instance.skin.UpdateList();
+			UI.Instance.skin.skinId = skinId;
+			UI.Instance.skin.UpdateList();
 		}
 		else
 		{
@@ -91,7 +91,7 @@ public class UISkinButton : MonoBehaviour
 		unlocked.gameObject.SetActive(false);
 		gaugeBg.gameObject.SetActive(false);
 		
-		MonoSingleton<UI>.Instance.skin.curBtn = gameObject;
+		UI.Instance.skin.curBtn = gameObject;
 	}
 	
 	void AsLocked()

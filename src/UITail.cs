@@ -42,14 +42,14 @@ public class UITail : MonoBehaviour
         // before it is positioned.
         scrollRect.enabled = false;
 
-        prevId = curId = MonoSingleton<TailManager>.Instance.tailId;
-        curCount.text = string.Format("{0}", MonoSingleton<TailManager>.Instance.GetUnlockedCount());
-        maxCount.text = string.Format("{0}", MonoSingleton<TailManager>.Instance.GetMaxCount());
-        starCount.text = string.Format("{0}", MonoSingleton<GameInfo>.Instance.Star);
+        prevId = curId = TailManager.Instance.tailId;
+        curCount.text = string.Format("{0}", TailManager.Instance.GetUnlockedCount());
+        maxCount.text = string.Format("{0}", TailManager.Instance.GetMaxCount());
+        starCount.text = string.Format("{0}", GameInfo.Instance.Star);
 
-        MonoSingleton<TailManager>.Instance.ConfirmNewUnlockSkin();
+        TailManager.Instance.ConfirmNewUnlockSkin();
 
-        MonoSingleton<UI>.Instance.ready.Show();  
+        UI.Instance.ready.Show();  
 
         UpdateList();
 
@@ -106,7 +106,7 @@ public class UITail : MonoBehaviour
 
         // When the skin panel's own ApplyChanged returns true, this panel returns without its
         // slide-out animation.
-        if (MonoSingleton<UI>.Instance.skin.ApplyChanged())
+        if (UI.Instance.skin.ApplyChanged())
         {
             return;
         }
@@ -132,15 +132,15 @@ public class UITail : MonoBehaviour
     public void OnSkin()
     {
         ApplyChanged();
-        MonoSingleton<UI>.Instance.skin.gameObject.SetActive(true);
-        MonoSingleton<UI>.Instance.tail.gameObject.SetActive(false);
+        UI.Instance.skin.gameObject.SetActive(true);
+        UI.Instance.tail.gameObject.SetActive(false);
     }
 
     public void OnRoad()
     {
         ApplyChanged();
-        MonoSingleton<UI>.Instance.road.Show();
-        MonoSingleton<UI>.Instance.tail.gameObject.SetActive(false);
+        UI.Instance.road.Show();
+        UI.Instance.tail.gameObject.SetActive(false);
 
     }
 
@@ -148,7 +148,7 @@ public class UITail : MonoBehaviour
     {
         if (prevId != curId)
         {
-            MonoSingleton<TailManager>.Instance.SetSkin(curId);
+            TailManager.Instance.SetSkin(curId);
         }
     }
 

@@ -30,16 +30,16 @@ public class UITailButton : MonoBehaviour
     {
         if (tailId > 0)
         {
-            info = MonoSingleton<TailManager>.Instance.GetInfo(tailId);
+            info = TailManager.Instance.GetInfo(tailId);
             skin.sprite = info.icon;
 
-            SkinTable tailTbl = MonoSingleton<TailManager>.Instance.GetTable(tailId);
+            SkinTable tailTbl = TailManager.Instance.GetTable(tailId);
             if(tailTbl != null)
             {
                 isUnlocked = tailTbl.IsUnlocked();
                 price.text = string.Format("{0}", tailTbl.value);
             }
-            if (MonoSingleton<UI>.Instance.tail.curId == tailId)
+            if (UI.Instance.tail.curId == tailId)
             {
                 isSelected = true;
             }
@@ -72,44 +72,44 @@ public class UITailButton : MonoBehaviour
         // A selected entry falls through both branches, so clicking it does nothing.
         if (!isUnlocked)
         {
-            SkinTable tailTbl = MonoSingleton<TailManager>.Instance.GetTable(tailId);
+            SkinTable tailTbl = TailManager.Instance.GetTable(tailId);
             if (tailTbl != null)
             {
-                MonoSingleton<UI>.Instance.buySkinPopup.ShowBuyPopup(info.icon, tailTbl, OnBuy);
+                UI.Instance.buySkinPopup.ShowBuyPopup(info.icon, tailTbl, OnBuy);
             }
         }
         else if (!isSelected)
         {
-            MonoSingleton<UI>.Instance.tail.curId = tailId;
-            MonoSingleton<UI>.Instance.tail.UpdateList();
+            UI.Instance.tail.curId = tailId;
+            UI.Instance.tail.UpdateList();
         }
     }
 
     void OnBuy()
     {
-        SkinTable tailTbl = MonoSingleton<TailManager>.Instance.GetTable(tailId);
+        SkinTable tailTbl = TailManager.Instance.GetTable(tailId);
         if (tailTbl != null)
         {
             // An equal balance is enough: with 100 stars and a price of 100, the purchase goes
             // through and leaves 0.
-            if (tailTbl.value <= MonoSingleton<GameInfo>.Instance.Star)
+            if (tailTbl.value <= GameInfo.Instance.Star)
             {
-                MonoSingleton<GameInfo>.Instance.Star -= tailTbl.value;
+                GameInfo.Instance.Star -= tailTbl.value;
                 tailTbl.ConfirmUnlock();
                 isUnlocked = true;
                 // Show rebuilds the counts and every button so the newly unlocked entry appears;
                 // OnSelect then takes the unlocked branch and makes it the current pick.
-                MonoSingleton<UI>.Instance.tail.Show();
+                UI.Instance.tail.Show();
                 OnSelect();
             }
             else
             {
-                MonoSingleton<UI>.Instance.noticePopup.Show("Not enough star.", null, null);
+                UI.Instance.noticePopup.Show("Not enough star.", null, null);
             }
         }
         else
         {
-            MonoSingleton<UI>.Instance.noticePopup.Show("Wrong product", null, null);
+            UI.Instance.noticePopup.Show("Wrong product", null, null);
         }
       
     }
@@ -121,7 +121,7 @@ public class UITailButton : MonoBehaviour
         price.gameObject.SetActive(false);
 
         // Registers this row as the scroll target used by UITail.Show.
-        MonoSingleton<UI>.Instance.tail.curBtn = gameObject;
+        UI.Instance.tail.curBtn = gameObject;
     }
 
     void AsLocked()

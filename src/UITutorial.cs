@@ -38,7 +38,7 @@ public class UITutorial : MonoBehaviour
             .AppendCallback(() =>
                 {
                     gameObject.SetActive(false);
-                    MonoSingleton<GameController>.Instance.gamestateInGame.Begin();
+                    GameController.Instance.gamestateInGame.Begin();
                 });
     }
 }

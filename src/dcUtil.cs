@@ -77,7 +77,7 @@ public class dcUtil : MonoSingleton<dcUtil> {
     {
 		// Nothing vibrates when the player has vibration switched off; each level maps to a fixed
 		// value passed to VibrationManager.Vibrate.
-		if (MonoSingleton<GameInfo>.Instance.UseVibrate == false)
+		if (GameInfo.Instance.UseVibrate == false)
 			return;
 
         switch(level)
