@@ -31,10 +31,10 @@ public class ObjectPool : MonoBehaviour
 
 		if (ObjectManager.usePreShow) 
 		{
-			var Tween = DG.Tweening.DOTween.Sequence ();
+			var seq = DG.Tweening.DOTween.Sequence ();
 			// Hides every pre-built item 0.1 s later, and only while ObjectManager.usePreShow is
 			// set.
-			Tween.AppendInterval (0.1f).AppendCallback (() => {
+			seq.AppendInterval (0.1f).AppendCallback (() => {
 				int count;
 
 				count = poolList.Count;

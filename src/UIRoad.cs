@@ -51,10 +51,10 @@ public class UIRoad : MonoBehaviour
 		for(int i=0; i<content.transform.childCount; i++)
 		{
 			Transform child = content.transform.GetChild(i);
-			UIRoadButton skinButton = child.GetComponent<UIRoadButton>();
-			if (skinButton != null)
+			UIRoadButton roadButton = child.GetComponent<UIRoadButton>();
+			if (roadButton != null)
 			{
-				skinButton.Init();
+				roadButton.Init();
 				
 			}
 		}

@@ -53,12 +53,12 @@ public class UITail : MonoBehaviour
 
         UpdateList();
 
-        RectTransform go = GetComponent<RectTransform>();
-        if (go)
+        RectTransform rect = GetComponent<RectTransform>();
+        if (rect)
         {
             // The first child is the sliding panel; OnExit moves it off to the side, so it is put
             // back at the origin here.
-            Transform panel = go.GetChild(0);
+            Transform panel = rect.GetChild(0);
             panel.localPosition = new Vector3(0f, 0f, 0f);
         }
 
@@ -111,11 +111,11 @@ public class UITail : MonoBehaviour
             return;
         }
 
-        RectTransform go = GetComponent<RectTransform>();
+        RectTransform rect = GetComponent<RectTransform>();
 
-        if (go)
+        if (rect)
         {
-            Transform panel = go.GetChild(0);
+            Transform panel = rect.GetChild(0);
 
             Sequence myTween = DOTween.Sequence();
             // Slides left 640 units in 0.2 s, then resets its position and hides, so the next Show
