@@ -4,8 +4,8 @@ using main;
 
 public class IAPPurchase : MonoBehaviour, IPurchaseDelegate
 {
-	public const string removeAdsProductId = "com.evtator.colorroad.remove_ads";
-	public const string reviveLifeProductId = "com.evtator.colorroad.buy_revive_life";
+	public const string productId1 = "com.evtator.colorroad.remove_ads";
+	public const string productId2 = "com.evtator.colorroad.buy_revive_life";
 	
 	void Awake()
 	{
@@ -27,7 +27,7 @@ public class IAPPurchase : MonoBehaviour, IPurchaseDelegate
 	{
 		dcUtil.Log(productId);
 
-		if( productId == removeAdsProductId)
+		if( productId == productId1)
 		{
 			if( !VoodooSauce.IsPremium())
 			{
@@ -42,7 +42,7 @@ public class IAPPurchase : MonoBehaviour, IPurchaseDelegate
 				}
 			}
 		}
-		else if( productId == reviveLifeProductId)
+		else if( productId == productId2)
 		{
 			GameController.Instance.gamestateEnd.OnBuyReviveLifeSuccess();
 		}
