@@ -27,13 +27,11 @@ public class Dash : MonoBehaviour
 			return;
 		}
 
-		bool playerCheck = (player == Player.Instance);
-		
 		player.SpeedUp();
 		player.DashCoolTime = 0;
 		player.ShowSpeedUpFx();
 
-		if (playerCheck)
+		if (player == Player.Instance)
 		{
 			player.FxZoomOutIn();
             dcUtil.Vibrate(VibrateLevel.Medium);

@@ -35,9 +35,7 @@ public class ObjectPool : MonoBehaviour
 			// Hides every pre-built item 0.1 s later, and only while ObjectManager.usePreShow is
 			// set.
 			seq.AppendInterval (0.1f).AppendCallback (() => {
-				int count;
-
-				count = poolList.Count;
+				int count = poolList.Count;
 				for (int j = 0; j < count; ++j) {
 					poolList [j].SetActive (false);
 				}
@@ -77,7 +75,7 @@ public class ObjectPool : MonoBehaviour
 
     GameObject CreateItem(Transform parent = null)
     {
-        GameObject pooledItem = GameObject.Instantiate(prefab) as GameObject;
+        GameObject pooledItem = GameObject.Instantiate(prefab);
         pooledItem.name = poolItemName;
         pooledItem.transform.SetParent(parent);
 		pooledItem.transform.localPosition = new Vector3 (-1000f, 0f, 0f);

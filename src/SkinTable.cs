@@ -94,7 +94,7 @@ public class SkinTable
 		if (value == 0) return false;
 
 		// A stored 1 means the player has already seen this unlock.
-		return (PlayerPrefs.GetInt(string.Format(name, key), 0) == 1) ? false : true;
+		return PlayerPrefs.GetInt(string.Format(name, key), 0) != 1;
 	}
 
 	public void ConfirmUnlock(string name)

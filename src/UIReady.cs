@@ -93,7 +93,7 @@ public class UIReady : MonoBehaviour
 			textRaceLevel.text = string.Format("Track {0}", RaceManager.Instance.curStageId);
 		}
 
-		if(GameInfo.Instance.RacePlayCount > 0 == true)
+		if(GameInfo.Instance.RacePlayCount > 0)
 		{
 			raceNotice.SetActive(false);
 		}
@@ -284,9 +284,7 @@ public class UIReady : MonoBehaviour
 	
 	void CheckNewSkin()
 	{
-		int newSkinId = 0;
-		
-		newSkinId = SkinManager.Instance.GetNewUnlockSkinId();
+		int newSkinId = SkinManager.Instance.GetNewUnlockSkinId();
 		if(newSkinId > 0)
 		{
 			SkinManager.Instance.ConfirmNewUnlockSkin();
